@@ -9,6 +9,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using appnext;
+using Ad = FyberPlugin.Ad;
 
 public class AdsController : MonoBehaviour
 {
@@ -213,6 +214,8 @@ public class AdsController : MonoBehaviour
         initNativeX();
         StartAppWrapper.init();
         initApplovin();
+        initVungle();
+        AppnextBannerInit();
     }
 
     void Update()
@@ -949,7 +952,7 @@ public class AdsController : MonoBehaviour
         yield return StartCoroutine(AppnextBannerRefresh(time));
     }
 
-    private void onAppnextInterstitialAdClicked(Ad ad)
+    private void onAppnextInterstitialAdClicked(appnext.Ad ad)
     {
         Analytics.Instance.addInterstitialEvent(_interstitialPoint, Analytics.AnalyticsValue.Click);
     }
@@ -957,7 +960,7 @@ public class AdsController : MonoBehaviour
     /// <summary>
     /// A load that reports no ad is retried immediately.
     /// </summary>
-    private void AppnextVideoLoaded(Ad ad)
+    private void AppnextVideoLoaded(appnext.Ad ad)
     {
         if (ad.isAdLoaded())
         {
