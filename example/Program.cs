@@ -135,6 +135,7 @@ public static class Program
 				input.Enqueue(line);
 			ended = true;
 		}) { IsBackground = true }.Start();
+		// The splash and the load of main run before the first command is taken.
 		Frames(1);
 		while (true) {
 			if (input.TryDequeue(out string line)) {

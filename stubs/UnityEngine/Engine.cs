@@ -146,10 +146,8 @@ namespace UnityEngine
 			foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToList())
 				if (on)
 					Wake(m);
-				else {
-					Message(m, "OnDisable");
-					Stop(m);
-				}
+				else
+					Disable(m);
 			foreach (Transform t in g.transform.children.ToList())
 				if (t.gameObject.activeSelf)
 					Activate(t.gameObject, on);
@@ -163,8 +161,20 @@ namespace UnityEngine
 				m.awake = true;
 				Message(m, "Awake");
 			}
-			if (Alive(m))
+			if (Alive(m)) {
+				m.enabledNow = true;
 				Message(m, "OnEnable");
+			}
+		}
+
+		/// <summary>OnDisable only after an OnEnable; the coroutines stop.</summary>
+		internal static void Disable(MonoBehaviour m)
+		{
+			if (m.enabledNow) {
+				m.enabledNow = false;
+				Message(m, "OnDisable");
+			}
+			Stop(m);
 		}
 
 		internal static void Stop(Component c)
@@ -183,9 +193,8 @@ namespace UnityEngine
 		public static void Destroy(Object obj)
 		{
 			if (obj is Component c) {
-				if (c is MonoBehaviour m && m.awake && Engine.Alive(m))
-					Engine.Message(m, "OnDisable");
-				Engine.Stop(c);
+				if (c is MonoBehaviour m)
+					Engine.Disable(m);
 				c.gameObject.components.Remove(c);
 			} else if (obj is GameObject g) {
 				if (g.activeInHierarchy)
@@ -231,7 +240,7 @@ namespace UnityEngine
 				Component k = (Component)c.MemberwiseClone();
 				k.gameObject = g;
 				if (k is MonoBehaviour m)
-					m.awake = m.started = false;
+					m.awake = m.started = m.enabledNow = false;
 				map[c] = k;
 				return k;
 			}).ToList();
@@ -345,7 +354,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awake, started;
+		internal bool awake, started, enabledNow;
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{

@@ -74,7 +74,6 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width => 1080;
 		public static int height => 1920;
 	}
 
@@ -217,14 +216,13 @@ namespace UnityEngine
 
 	public struct Color
 	{
-		public float r, g, b, a;
+		public float r, g, b;
 
-		public Color(float r, float g, float b, float a = 1)
+		public Color(float r, float g, float b)
 		{
 			this.r = r;
 			this.g = g;
 			this.b = b;
-			this.a = a;
 		}
 	}
 
