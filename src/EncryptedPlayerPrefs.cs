@@ -22,10 +22,11 @@ public static class EncryptedPlayerPrefs {
 	}
 
 	public static string GetString (string key, string defaultValue) {
-		if (!PlayerPrefs.HasKey (key)) {
+		string stored = PlayerPrefs.GetString (key, null);
+		if (stored == null) {
 			return defaultValue;
 		}
-		byte[] data = Convert.FromBase64String (PlayerPrefs.GetString (key, string.Empty));
+		byte[] data = Convert.FromBase64String (stored);
 		using (Aes aes = Aes.Create ()) {
 			aes.Key = secret;
 			return Encoding.UTF8.GetString (aes.DecryptCbc (data.Skip (16).ToArray (), data.Take (16).ToArray ()));
