@@ -41,6 +41,7 @@ public class AppnextSDK : MonoBehaviour {
 
     private AndroidJavaObject obj;
     JSON_Decompile Baner;
+    Sprite shownSprite;
 
     //Android SDK Class
     static string appnextSDK_Class = "com.tellato.unity.AppnextUnityManager";
@@ -120,7 +121,10 @@ public class AppnextSDK : MonoBehaviour {
 
         yield return www;
 
-		Texture2D texture = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);
+        // Each read of www.texture makes a new texture, so it is read once, for its size, and freed.
+        Texture2D downloaded = www.texture;
+		Texture2D texture = new Texture2D(downloaded.width, downloaded.height, TextureFormat.DXT1, false);
+        Destroy(downloaded);
 
         www.LoadImageIntoTexture(texture);
 
@@ -128,6 +132,12 @@ public class AppnextSDK : MonoBehaviour {
 
         Sprite spriteToUse = Sprite.Create(texture, rec, new Vector2(0.5f, 0.5f), 100);
 
+        // The previous offer's sprite and texture are freed as this one replaces them.
+        if (shownSprite != null) {
+            Destroy(shownSprite.texture);
+            Destroy(shownSprite);
+        }
+        shownSprite = spriteToUse;
         AppnextBaner.Instance.img.sprite = spriteToUse;
 
         www.Dispose();

@@ -35,6 +35,10 @@ public class SocialController : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy () {
+		Account.OnBalanceChange -= balanceChange;
+	}
+
 	void Update () {
 	
 	}

@@ -36,15 +36,18 @@ public class Toast : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The message is kept in a field because the runnable takes no arguments.
+	/// The message is kept in a field because the runnable takes no arguments; each runnable sets
+	/// it on the UI thread just before showToast reads it, so a later Show can't replace it first.
 	/// </summary>
 	public void Show(string toastString)
 	{
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		this.currentActivity  = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		this.toastMassage = toastString;
 		// Android toasts must be created on the UI thread, so showToast is posted there.
-		this.currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(showToast));
+		this.currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() => {
+			this.toastMassage = toastString;
+			showToast();
+		}));
 	}
 
 	private void showToast()

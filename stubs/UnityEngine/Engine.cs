@@ -177,6 +177,13 @@ namespace UnityEngine
 			Stop(m);
 		}
 
+		/// <summary>OnDestroy, to a script that had its Awake.</summary>
+		internal static void Destroyed(Component c)
+		{
+			if (c is MonoBehaviour m && m.awake)
+				Message(m, "OnDestroy");
+		}
+
 		internal static void Stop(Component c)
 		{
 			foreach (Coroutine k in coroutines.Where(k => k.owner == c))
@@ -196,6 +203,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour m)
 					Engine.Disable(m);
 				c.gameObject.components.Remove(c);
+				Engine.Destroyed(c);
 			} else if (obj is GameObject g) {
 				if (g.activeInHierarchy)
 					Engine.Activate(g, false);
@@ -203,8 +211,11 @@ namespace UnityEngine
 				if (parent != null)
 					parent.children.Remove(g.transform);
 				Engine.roots.Remove(g);
-				foreach (GameObject d in Engine.Tree(g, false))
+				foreach (GameObject d in Engine.Tree(g, false)) {
 					d.destroyed = true;
+					foreach (Component k in d.components.ToList())
+						Engine.Destroyed(k);
+				}
 			}
 			obj.destroyed = true;
 		}
