@@ -18,9 +18,8 @@ public class PrizeController : MonoBehaviour
 
 	void OnApplicationPause (bool pause) {
 		if (!pause) {
-			// Id 1 matches RootController.NotificationIds.Prize. The pending reminder is dropped
-			// while the app is in the foreground.
-			AndroidNotifications.cancelNotification(1);
+			// The pending reminder is dropped while the app is in the foreground.
+			AndroidNotifications.cancelNotification((int)RootController.NotificationIds.Prize);
 			readTime ();
 			StartCoroutine (prizeChecker ());
 		} else {
@@ -77,7 +76,7 @@ public class PrizeController : MonoBehaviour
 		// hours.
 		TimeSpan delay= _prizeTime.Subtract(System.DateTime.Now);
 		Debug.Log("setupNotification delay: "+delay.TotalMinutes);
-		NotificationBuilder builder = new NotificationBuilder(1, title, text);
+		NotificationBuilder builder = new NotificationBuilder((int)RootController.NotificationIds.Prize, title, text);
 		builder.setTicker (title).setLargeIcon("icon_psn").setSmallIcon("notification_icon").setDefaults (1)
 
 			.setDelay (delay).setInterval (someInterval).setRepeating (true).setAutoCancel (true);
