@@ -648,12 +648,12 @@ public class AdsController : MonoBehaviour
             else
                 Debug.Log("No ad is available at this moment.");
         };
-        Vungle.onAdFinishedEvent += (AdFinishedEventArgs AdFinishedEventArgs) =>
+        Vungle.onAdFinishedEvent += (AdFinishedEventArgs args) =>
         {
             if (videoViewed != null)
             {
                 _lastVideoTime = DateTime.Now;
-                videoViewed(_videoType, _videoReward, AdFinishedEventArgs.IsCompletedView);
+                videoViewed(_videoType, _videoReward, args.IsCompletedView);
             }
         };
     }
@@ -732,7 +732,7 @@ public class AdsController : MonoBehaviour
 
     private void AppnextBannerInit()
     {
-        AppnextSDK.Instace.InitBanner(APPNEXT_BANNER_KEY, false);
+        AppnextSDK.Instance.InitBanner(APPNEXT_BANNER_KEY, false);
         StartCoroutine(AppnextBannerRefresh(60));
     }
 
@@ -948,7 +948,7 @@ public class AdsController : MonoBehaviour
     private IEnumerator AppnextBannerRefresh(int time)
     {
         yield return new WaitForSeconds(time);
-        AppnextSDK.Instace.RefreshBanner(APPNEXT_BANNER_KEY);
+        AppnextSDK.Instance.RefreshBanner(APPNEXT_BANNER_KEY);
         yield return StartCoroutine(AppnextBannerRefresh(time));
     }
 

@@ -51,7 +51,7 @@ public class AppnextSDK : MonoBehaviour {
 
     private static AppnextSDK instance;
 
-    public static AppnextSDK Instace {
+    public static AppnextSDK Instance {
 
         get {
             return instance;

@@ -70,7 +70,7 @@ public class PrizeController : MonoBehaviour
 		String title = "PSN Codes";
 		String text = "We have a gift for you, take it!";
 
-		TimeSpan someInterval = new TimeSpan (PRIZE_DELAY_HOUR, 0, 0);
+		TimeSpan repeatInterval = new TimeSpan (PRIZE_DELAY_HOUR, 0, 0);
 
 		// The delay is measured from the stored prize time, and the reminder then repeats every 4
 		// hours.
@@ -79,7 +79,7 @@ public class PrizeController : MonoBehaviour
 		NotificationBuilder builder = new NotificationBuilder((int)RootController.NotificationIds.Prize, title, text);
 		builder.setTicker (title).setLargeIcon("icon_psn").setSmallIcon("notification_icon").setDefaults (1)
 
-			.setDelay (delay).setInterval (someInterval).setRepeating (true).setAutoCancel (true);
+			.setDelay (delay).setInterval (repeatInterval).setRepeating (true).setAutoCancel (true);
 		AndroidNotifications.scheduleNotification (builder.build());
 	}
 }

@@ -52,12 +52,12 @@ public class RootController : MonoBehaviour {
 		// then AddHours(13-20=-7), which is 13:37 tomorrow.
 		DateTime tomorrow= DateTime.Now.AddDays (1).AddHours (13-DateTime.Now.Hour);
 		// After the first reminder, it repeats every 48 hours.
-		TimeSpan someInterval = new TimeSpan (48, 0, 0);
+		TimeSpan repeatInterval = new TimeSpan (48, 0, 0);
 		TimeSpan delay= tomorrow.Subtract(DateTime.Now);
 		NotificationBuilder builder = new NotificationBuilder((int)NotificationIds.Daily, title, text);
 		builder.setTicker (title).setLargeIcon("icon_psn").setSmallIcon("notification_icon").setDefaults (1)
 
-			.setDelay (delay).setInterval (someInterval).setRepeating (true).setAutoCancel (true);
+			.setDelay (delay).setInterval (repeatInterval).setRepeating (true).setAutoCancel (true);
 		AndroidNotifications.scheduleNotification (builder.build());
 	}
 }

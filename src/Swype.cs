@@ -52,11 +52,11 @@ public class Swype : MonoBehaviour
 
 	public void Clkc()
 	{
-		StartCoroutine(OnClck());
+		StartCoroutine(OnClick());
 	}
 
 
-	public IEnumerator OnClck()
+	public IEnumerator OnClick()
 	{
 		// A release swipes left only when the scroll position is at least 0.2. The slide moves 10
 		// units per frame until it reaches the left stop, then snaps exactly onto it.

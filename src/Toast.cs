@@ -12,7 +12,7 @@ public class Toast : MonoBehaviour
 	}
 
 	private static Toast _instance = null;
-	private string toastMassage;
+	private string toastMessage;
 
 	public static Toast Instance
 	{
@@ -45,7 +45,7 @@ public class Toast : MonoBehaviour
 		this.currentActivity  = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		// Android toasts must be created on the UI thread, so showToast is posted there.
 		this.currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() => {
-			this.toastMassage = toastString;
+			this.toastMessage = toastString;
 			showToast();
 		}));
 	}
@@ -55,7 +55,7 @@ public class Toast : MonoBehaviour
 		AndroidJavaObject context = currentActivity.Call<AndroidJavaObject>("getApplicationContext");
 		AndroidJavaClass Toast = new AndroidJavaClass("android.widget.Toast");
 		AndroidJavaClass Gravity = new AndroidJavaClass ("android.view.Gravity");
-		AndroidJavaObject javaString = new AndroidJavaObject("java.lang.String", toastMassage);
+		AndroidJavaObject javaString = new AndroidJavaObject("java.lang.String", toastMessage);
 		AndroidJavaObject toast = Toast.CallStatic<AndroidJavaObject>("makeText", context, javaString, Toast.GetStatic<int>("LENGTH_SHORT"));
 		// The toast is lifted by one ninth of the screen height above the bottom. Example: a
 		// screen 1920 pixels high gives 213 pixels.

@@ -282,9 +282,9 @@ public class GameTests
 		Assert.Equal(("Puzzle", "Fun", "Downloads 1000+", "Install", 0.9f, 40),
 			(banner.appName.text, banner.descr.text, banner.downloads.text, banner.installBtnText.text, banner.ratingImg.fillAmount, banner.img.sprite.texture.width));
 		Assert.True(banner.mainPanel.activeSelf);
-		AppnextSDK.Instace.PrivacyPolicy();
+		AppnextSDK.Instance.PrivacyPolicy();
 		Assert.Equal("http://www.appnext.com/privacy_policy/index.html?z=z7", Application.urls.Last());
-		AppnextSDK.Instace.OnBannerClick();
+		AppnextSDK.Instance.OnBannerClick();
 		Assert.Equal("com.tellato.unity.AppnextUnityManager.adClicked()", AndroidJavaObject.calls.Last());
 		int Inits() => AndroidJavaObject.calls.Count(c => c.StartsWith("com.tellato.unity.AppnextUnityManager.init(") && c.EndsWith("AppnextSDK, ShowBanner)"));
 		int inits = Inits();
