@@ -85,7 +85,6 @@ public class AppnextSDK : MonoBehaviour {
     //Debug 
     static void DebugEnable(bool flag) {
 
-        AndroidJavaClass plugin_Class = new AndroidJavaClass(appnextSDK_Class);
 		AndroidJavaObject SettingsJavaObject = new AndroidJavaObject("com/tellato/unity/AppnextUnityManager");
 		SettingsJavaObject.Call ("setDebug", new AndroidJavaObject("java.lang.Boolean",flag));
     }
@@ -100,7 +99,6 @@ public class AppnextSDK : MonoBehaviour {
         AndroidJavaClass playerClass = new AndroidJavaClass(unityClass);
         AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaClass plugin_Class = new AndroidJavaClass(appnextSDK_Class);
         obj.Call("init", activity,
             new AndroidJavaObject("java.lang.String", apiKey),
             new AndroidJavaObject("java.lang.String", objName),
@@ -180,10 +178,6 @@ public class AppnextSDK : MonoBehaviour {
     /// </summary>
     public void OnBannerClick() {
 
-        AndroidJavaClass playerClass = new AndroidJavaClass(unityClass);
-        AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
-
-        AndroidJavaClass plugin_Class = new AndroidJavaClass(appnextSDK_Class);
         obj.Call("adClicked");
     }
 }

@@ -225,10 +225,4 @@ namespace UnityEngine
 			this.b = b;
 		}
 	}
-
-	public static class Mathf
-	{
-		public static float Floor(float f) => (float)Math.Floor(f);
-		public static float Round(float f) => (float)Math.Round(f);
-	}
 }

@@ -24,14 +24,14 @@ namespace Velnotia.Notifications {
 			g = color.g*255;
 			b = color.b*255;
 
-			string r0 = GetHex( (int)Mathf.Floor( (int)r / 16 ) );
-			string r1 = GetHex( (int)Mathf.Round( (int)r % 16 ) );
+			string r0 = GetHex( (int)r / 16 );
+			string r1 = GetHex( (int)r % 16 );
 			
-			string g0 = GetHex( (int)Mathf.Floor( (int)g / 16 ) );
-			string g1 = GetHex( (int)Mathf.Round( (int)g % 16 ) );
+			string g0 = GetHex( (int)g / 16 );
+			string g1 = GetHex( (int)g % 16 );
 			
-			string b0 = GetHex( (int)Mathf.Floor( (int)b / 16 ) );
-			string b1 = GetHex( (int)Mathf.Round( (int)b % 16 ) );
+			string b0 = GetHex( (int)b / 16 );
+			string b1 = GetHex( (int)b % 16 );
 			
 			string hex = r0 + r1 + g0 + g1 + b0 + b1;
 			return hex;
